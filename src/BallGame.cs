@@ -113,6 +113,7 @@ namespace BallGame
 			this.BackColor = System.Drawing.SystemColors.Desktop;
 			this.ClientSize = new System.Drawing.Size(480, 800);
 			this.Location = new System.Drawing.Point(0, 0);
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Name = "Tripplix";
 			this.Text = "Tripplix";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;

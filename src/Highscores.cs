@@ -61,8 +61,9 @@ namespace BallGame
             this.AutoScaleDimensions = new SizeF(96f, 96f);
             this.AutoScaleMode = AutoScaleMode.Dpi;
             this.AutoScroll = true;
-            this.ClientSize = new Size(240, 320);
+            this.ClientSize = new Size(480, 800);
             this.Location = new Point(0, 0);
+            this.StartPosition = FormStartPosition.Manual;
             this.Name = "Menu";
             this.Text = "Highscores";
             this.WindowState = FormWindowState.Maximized;

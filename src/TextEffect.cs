@@ -16,7 +16,7 @@ namespace BallGame
 			// Board is 8 cells wide at 60 px each, with ±10 px jitter. Cell 13 gives column 5, so
 			// x is 300 plus jitter, before the divisor.
 			int targetX = (targetCell % 8 * 60 + r.Next()%20-10) / Globals.divisor;
-			if ( type == TextEffectType.TE_MULTIPLYER ) {
+			if ( type == TextEffectType.TE_MULTI ) {
 				// These clamps are compared after the divisor but with unscaled bounds. They keep
 				// each label's wide image on screen; multiplier and combo/remix have different
 				// right limits.
@@ -124,7 +124,7 @@ namespace BallGame
 				g.DrawImage ( Textures.texBigCyphers, new System.Drawing.Rectangle ( (int)curX-40/Globals.divisor, (int)curY, 30/Globals.divisor, 40/Globals.divisor ),
 					value * 30/Globals.divisor, 0, 30/Globals.divisor,40/Globals.divisor, System.Drawing.GraphicsUnit.Pixel, Textures.Attr );
 
-			if ( type == TextEffectType.TE_MULTIPLYER )
+			if ( type == TextEffectType.TE_MULTI )
 				g.DrawImage ( Textures.texMulti, new System.Drawing.Rectangle ( (int)curX, (int)curY, 180/Globals.divisor, 40/Globals.divisor ),
 					0,0, 180/Globals.divisor,40/Globals.divisor, System.Drawing.GraphicsUnit.Pixel, Textures.Attr );
 					

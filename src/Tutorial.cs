@@ -138,6 +138,7 @@ namespace BallGame
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(480, 800);
 			this.Location = new System.Drawing.Point(0, 0);
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.Name = "Tutorial";
 			this.Text = "Tutorial";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;

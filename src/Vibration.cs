@@ -3,6 +3,7 @@ using System.Threading;
 
 namespace BallGame
 {
+	[StructLayout(LayoutKind.Sequential)]
 	internal class NLED_SETTINGS_INFO
 	{
 		public uint LedNum;
@@ -14,6 +15,7 @@ namespace BallGame
 		public int MetaCycleOff;
 	}
  
+	[StructLayout(LayoutKind.Sequential)]
 	internal class NLED_COUNT_INFO
 	{
 		public int cLeds;

@@ -60,8 +60,11 @@ namespace BallGame
 			if (game.wantsToQuit)
 				Close();
 
-			// Requesting another paint here keeps the loop running one frame after another.
-			Invalidate();
+			// Requesting another paint here keeps the loop running one frame after another. It
+			// pauses while a form opened from the game (the highscores) is on top: under Mono a
+			// form that repaints without end keeps any other form from painting.
+			if (Application.OpenForms[Application.OpenForms.Count - 1] == this)
+				Invalidate();
 		}
 
 		private void BallGame_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

@@ -32,9 +32,7 @@ namespace BallGame
 
         public BoardHelper()
         {
-            // Seeded from the current second, so two boards created in the same second get the
-            // same sequence.
-            rand = new Random(DateTime.Now.Second);
+            rand = new Random();
         }
 
         public void setPlayerStats(PlayerStats p, TextEffectMan t, EffectMan e)
@@ -328,6 +326,19 @@ namespace BallGame
         }
 
         /// <summary>
+        /// True when the gem at x,y is one of three in a row down its column that all match a plain
+        /// gem among them, which is a run the vertical pass of popTripples finds.
+        /// </summary>
+        private bool inColumnRun(int x, int y)
+        {
+            for (int j = Math.Max(0, y - 2); j <= Math.Min(5, y); j++)
+                for (int p = j; p < j + 3; p++)
+                    if (board[x, p] >= 0 && board[x, p] < 8 && checkGemEquality(x, p, x, j) && checkGemEquality(x, p, x, j + 1) && checkGemEquality(x, p, x, j + 2))
+                        return true;
+            return false;
+        }
+
+        /// <summary>
         /// Triggers the bonus of a special gem before it is cleared and maps its value onto a
         /// particle row (8-&gt;5, 9-&gt;3, 10-&gt;4, 11-&gt;2) so the sheet needs rows only for
         /// those.
@@ -387,29 +398,39 @@ namespace BallGame
                             groupNum++;
 
                             maxlen = Math.Max(maxlen, l);
+                            // A gem that also stands in a column run is left for the vertical
+                            // pass, which clears and counts it with that run.
                             while (checkGemEquality(i, j, k + 1, j))
                             {
-                                popBall(k + 1, j, board[k + 1, j]);
-                                board[k + 1, j] = -1;
-                                ps.poppedBalls++;
+                                if (!inColumnRun(k + 1, j))
+                                {
+                                    popBall(k + 1, j, board[k + 1, j]);
+                                    board[k + 1, j] = -1;
+                                    ps.poppedBalls++;
+                                }
                                 k++;
                             }
                             k = i;
                             while (checkGemEquality(i, j, k - 1, j))
                             {
-                                popBall(k - 1, j, board[k - 1, j]);
-                                board[k - 1, j] = -1;
-                                ps.poppedBalls++;
+                                if (!inColumnRun(k - 1, j))
+                                {
+                                    popBall(k - 1, j, board[k - 1, j]);
+                                    board[k - 1, j] = -1;
+                                    ps.poppedBalls++;
+                                }
                                 k--;
                             }
 
-                            popBall(i, j, board[i, j]);
-                            board[i, j] = -1;
                             // Remembers the last cleared cell so multi and combo text appears at a
                             // real group.
                             whereIsGroup = i + j * 8;
-
-                            ps.poppedBalls++;
+                            if (!inColumnRun(i, j))
+                            {
+                                popBall(i, j, board[i, j]);
+                                board[i, j] = -1;
+                                ps.poppedBalls++;
+                            }
 
                         }
                     }
@@ -419,8 +440,8 @@ namespace BallGame
 
 
 
-            // Vertical pass runs after the horizontal one has already emptied cells; those cells
-            // are -1 and are skipped, so a gem in both a row and a column run is counted once.
+            // Vertical pass runs after the horizontal one has already emptied cells; a gem in both
+            // a row and a column run was left in place for this pass, so it is counted once.
             for (int i = 0; i < 8; i++)
             {
                 for (int j = 0; j < 8; j++)
@@ -491,7 +512,8 @@ namespace BallGame
             }
 
             // The counter grows for each cascade step that clears something; when a step clears
-            // nothing, a chain of two or more is reported and recorded as the best combo.
+            // nothing, a chain of two or more is reported and recorded as the best combo, and the
+            // counter starts again.
             if (groupNum > 0) comboCounter++;
             else if (comboCounter > 1) 
             {
@@ -499,6 +521,7 @@ namespace BallGame
                 ps.highestCombo = Math.Max(ps.highestCombo, comboCounter);
                 Vibration.vibrate();
             }
+            if (groupNum == 0) comboCounter = 0;
 
             // e.g. two groups of three (groupSum 18) on the second cascade step (comboCounter 2)
             // add 18*2*2 = 72.
@@ -687,7 +710,7 @@ namespace BallGame
 
                 // Shifted by 20 pixels at full size so the 100-pixel blast centres on the 60-pixel
                 // cell.
-                em.addEffect((i * 60 - 20) / Globals.divisor, (j * 60 - 20) / Globals.divisor, -1);
+                em.addEffect((i * 60 - 20) / Globals.divisor, (j * 60 + 80 - 20) / Globals.divisor, -1);
 
                 // Neighbouring blast gems (9, 10) are not set off again, which stops chained
                 // explosions from recursing.
@@ -722,24 +745,25 @@ namespace BallGame
                 int x = cell % 8;
                 int y = cell / 8;
 
-                em.addEffect((x * 60 - 20) / Globals.divisor, (y * 60 - 20) / Globals.divisor, -1);
+                em.addEffect((x * 60 - 20) / Globals.divisor, (y * 60 + 80 - 20) / Globals.divisor, -1);
 
-                // Covers indexes 0..6 of the gem's column and row only.
-                for (int i = 0; i < 7; i++)
+                // Covers every other cell of the gem's column and row.
+                for (int i = 0; i < 8; i++)
                 {
-                    if ((x + i * 8 != cell) && (i + y * 8 != cell))
+                    if (x + i * 8 != cell)
                     {
                         if ((board[x, i] != 10) && (board[x, i] != 9))
                         {
                             popBall(x, i, board[x, i]);
                         }
-
+                        board[x, i] = -1;
+                    }
+                    if (i + y * 8 != cell)
+                    {
                         if ((board[i, y] != 10) && (board[i, y] != 9))
                         {
                             popBall(i, y, board[i, y]);
                         }
-
-                        board[x, i] = -1;
                         board[i, y] = -1;
                     }
                 }

@@ -28,7 +28,7 @@ namespace BallGame
                 te[i].update(dt);
                 if (te[i].isOver) 
                 { 
-                    te.RemoveAt(i);
+                    te.RemoveAt(i--);
                 }
             }
         }

@@ -156,6 +156,7 @@ namespace BallGame
 					// ShowDialog blocks until the high score window closes. Only then is
 					// wantsToQuit raised.
 					d.ShowDialog();
+					d.Dispose();
 					wantsToQuit = true;
 				}
 				

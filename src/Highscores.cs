@@ -30,6 +30,11 @@ namespace BallGame
 
         int lastTickCount = Environment.TickCount;
         bool loaded = false;
+        /// <summary>
+        /// Set once the score is on the server, so a Refresh after a failed download does not
+        /// send it again.
+        /// </summary>
+        bool stored = false;
         List<Highscore> hsDay;
         List<Highscore> hsWeek;
         List<Highscore> hsMonth;
@@ -50,6 +55,13 @@ namespace BallGame
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                g.Dispose();
+                canvas.Dispose();
+                font1.Dispose();
+                font2.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -98,6 +110,7 @@ namespace BallGame
             {
                 NameEntry ne = new NameEntry();
                 ne.ShowDialog();
+                ne.Dispose();
             }
         }
 
@@ -144,17 +157,17 @@ namespace BallGame
                 
                 if (SaveData.german)
                 {
-                    g.DrawString("Um deinen Highscore einzutragen", font2, new SolidBrush(Color.White), new RectangleF(36 / Globals.divisor, 256 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
-                    g.DrawString("und die der anderen Spieler", font2, new SolidBrush(Color.White), new RectangleF(72 / Globals.divisor, 294 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
-                    g.DrawString("herunterzuladen klicke bitte auf", font2, new SolidBrush(Color.White), new RectangleF(50 / Globals.divisor, 332 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
-                    g.DrawString("\"Aktualisieren\"", font2, new SolidBrush(Color.White), new RectangleF(150 / Globals.divisor, 370 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("Um deinen Highscore einzutragen", font2, Brushes.White, new RectangleF(36 / Globals.divisor, 256 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("und die der anderen Spieler", font2, Brushes.White, new RectangleF(72 / Globals.divisor, 294 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("herunterzuladen klicke bitte auf", font2, Brushes.White, new RectangleF(50 / Globals.divisor, 332 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("\"Aktualisieren\"", font2, Brushes.White, new RectangleF(150 / Globals.divisor, 370 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
                 }
                 else
                 {
-                    g.DrawString("To send your Score online", font2, new SolidBrush(Color.White), new RectangleF(81 / Globals.divisor, 256 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
-                    g.DrawString("and download other player's", font2, new SolidBrush(Color.White), new RectangleF(72 / Globals.divisor, 294 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
-                    g.DrawString("scores please click on", font2, new SolidBrush(Color.White), new RectangleF(90 / Globals.divisor, 332 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
-                    g.DrawString("\"Refresh\"", font2, new SolidBrush(Color.White), new RectangleF(185 / Globals.divisor, 370 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("To send your Score online", font2, Brushes.White, new RectangleF(81 / Globals.divisor, 256 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("and download other player's", font2, Brushes.White, new RectangleF(72 / Globals.divisor, 294 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("scores please click on", font2, Brushes.White, new RectangleF(90 / Globals.divisor, 332 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
+                    g.DrawString("\"Refresh\"", font2, Brushes.White, new RectangleF(185 / Globals.divisor, 370 / Globals.divisor, 400 / Globals.divisor, 60 / Globals.divisor));
                 }
             }else
             {
@@ -187,7 +200,8 @@ namespace BallGame
 
                     // Rows start one step below the header. With a divisor of 1, entry 1 is drawn
                     // at y = 87 + 38 = 125 and entry 10 at y = 87 + 380 = 467.
-                    g.DrawString(n.ToString() + ".   " + h.ToString(), font1, new SolidBrush(color), new RectangleF(55 / Globals.divisor, 87 / Globals.divisor + n * 38 / Globals.divisor, 600 / Globals.divisor, 60 / Globals.divisor));
+                    using (SolidBrush brush = new SolidBrush(color))
+                        g.DrawString(n.ToString() + ".   " + h.ToString(), font1, brush, new RectangleF(55 / Globals.divisor, 87 / Globals.divisor + n * 38 / Globals.divisor, 600 / Globals.divisor, 60 / Globals.divisor));
                     n++;
                 }
             }
@@ -251,12 +265,13 @@ namespace BallGame
         {
             btn1Down = false;
             btn2Down = false;
-            // Releasing the mouse clears every pressed look but re-selects the day tab. A tab
-            // branch below then moves the selection if the release lands on that tab.
-            btn3Down = true;
-            btn4Down = false;
-            btn5Down = false;
-            btn6Down = false;
+            // Releasing the mouse clears every pressed look but keeps the tab of viewMode
+            // selected. A tab branch below then moves the selection if the release lands on that
+            // tab.
+            btn3Down = viewMode == 0;
+            btn4Down = viewMode == 2;
+            btn5Down = viewMode == 1;
+            btn6Down = viewMode == 3;
 
 
             if (e.X > 2/Globals.divisor && e.X < 288/Globals.divisor && e.Y > 9/Globals.divisor && e.Y < 63/Globals.divisor)
@@ -265,7 +280,10 @@ namespace BallGame
                 // nothing, so the same score is not sent twice. In view-only mode Refresh can
                 // download the lists again at any time.
                 if (loaded && !viewOnly)
+                {
+                    this.Invalidate();
                     return;
+                }
 
                 Vibration.vibrate();
                 SoundPlayer.play("ButtonUp.wav");
@@ -273,8 +291,9 @@ namespace BallGame
                 {
                     // The score is stored before the four lists are fetched, so the player's new
                     // entry can already appear in the downloaded lists.
-                    if (!viewOnly)
+                    if (!viewOnly && !stored)
                         SQL.storeHighscore(Globals.playerName, Globals.playerLastScore);
+                    stored = true;
 
                     hsDay = SQL.getHighscoresDay();
                     hsWeek = SQL.getHighscoresWeek();

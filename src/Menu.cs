@@ -100,11 +100,11 @@ namespace BallGame
 				SoundPlayer.play("ButtonUp.wav");
 
 				if (pressed == 1)
-					new BallGame().ShowDialog();
+					using (Form form = new BallGame()) form.ShowDialog();
 				else if (pressed == 2)
-					new Highscores(true).ShowDialog();
+					using (Form form = new Highscores(true)) form.ShowDialog();
 				else if (pressed == 3)
-					new Tutorial().ShowDialog();
+					using (Form form = new Tutorial()) form.ShowDialog();
 				else if (pressed == 4)
 				{
 					Close();

@@ -15,9 +15,9 @@ namespace BallGame
 			
 			// Board is 8 cells wide at 60 px each, with ±10 px jitter. Cell 13 gives column 5, so
 			// x is 300 plus jitter, before the divisor.
-			int targetX = (targetCell % 8 * 60 + r.Next()%20-10) / Globals.divisor;
+			int targetX = (targetCell % 8 * 60 + r.Next()%20-10);
 			if ( type == TextEffectType.TE_MULTI ) {
-				// These clamps are compared after the divisor but with unscaled bounds. They keep
+				// These clamps are compared before the divisor, with full-size bounds. They keep
 				// each label's wide image on screen; multiplier and combo/remix have different
 				// right limits.
 				if ( targetX < 40 )
@@ -46,12 +46,11 @@ namespace BallGame
 		}
 		
 		public void update ( float dt ) {
-			// RemoveAt shifts the next item into slot i, and ++i then skips it for this frame. It
-			// is updated on the next frame.
+			// RemoveAt shifts the next item into slot i, so i steps back to update it this frame.
 			for ( int i = 0; i < te.Count; ++i ) {
 				te[i].update(dt);
 				if (te[i].isOver) {
-					te.RemoveAt(i);
+					te.RemoveAt(i--);
 				}
 			}
 		}

@@ -118,6 +118,8 @@ namespace BallGame
 				{
 					components.Dispose();
 				}
+				g.Dispose();
+				canvas.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -47,17 +47,21 @@ namespace BallGame.Tests
             Assert.Equal(109, ps.curScore);
             Assert.Equal(3, ps.poppedBalls);
 
-            // 9: the eight cells around it go too.
+            // 9: the eight cells around it go too (the 3 below it keeps it out of a column run).
             ps = new PlayerStats();
             TestBoard.make(ps, TestBoard.plain[0], TestBoard.plain[1], TestBoard.plain[2], "2344b323",
-                TestBoard.plain[4], TestBoard.plain[5], TestBoard.plain[6], TestBoard.plain[7]).popTripples();
+                "01013101", TestBoard.plain[5], TestBoard.plain[6], TestBoard.plain[7]).popTripples();
             Assert.Equal(3 + 8, ps.poppedBalls);
 
             // 10: its row and column go too, counted as 15.
             ps = new PlayerStats();
-            TestBoard.make(ps, TestBoard.plain[0], TestBoard.plain[1], TestBoard.plain[2], "2344c323",
-                TestBoard.plain[4], TestBoard.plain[5], TestBoard.plain[6], TestBoard.plain[7]).popTripples();
+            board = TestBoard.make(ps, TestBoard.plain[0], TestBoard.plain[1], TestBoard.plain[2], "2344c323",
+                TestBoard.plain[4], TestBoard.plain[5], TestBoard.plain[6], TestBoard.plain[7]);
+            board.popTripples();
             Assert.True(ps.poppedBalls >= 3 + 15);
+            int[,] cells = TestBoard.cells(board);
+            for (int i = 0; i < 8; i++)
+                Assert.True(cells[4, i] == -1 && cells[i, 3] == -1);
 
             // 11: 200 mana on top of the run's 20.
             ps = new PlayerStats();
@@ -85,6 +89,15 @@ namespace BallGame.Tests
             // A step that clears nothing ends the chain and keeps it as the best combo.
             board.popTripples();
             Assert.Equal(2, ps.highestCombo);
+        }
+
+        [Fact]
+        public void aRowAndAColumnThatShareAGemAreBothCleared()
+        {
+            TestBoard.make(ps, "44401010", "43232323", "41010101", "23232323",
+                "01010101", "23232323", "01010101", "23232323").popTripples();
+            Assert.Equal(5, ps.poppedBalls);
+            Assert.Equal(36, ps.curScore);
         }
 
         [Fact]

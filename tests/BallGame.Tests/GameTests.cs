@@ -64,6 +64,24 @@ namespace BallGame.Tests
         }
 
         [Fact]
+        public void aTextEffectStopsOverItsCellOnTheHalfSizeScreen()
+        {
+            Globals.divisor = 2;
+            try
+            {
+                TextEffectMan te = new TextEffectMan();
+                te.addEffect(3, TextEffectType.TE_MULTI, 2);
+                // Column 3 is 180 pixels in, give or take 10, halved.
+                float x = (float)TestBoard.field(((System.Collections.IList)TestBoard.field(te, "te"))[0], "target1X");
+                Assert.InRange(x, 85f, 95f);
+            }
+            finally
+            {
+                Globals.divisor = 1;
+            }
+        }
+
+        [Fact]
         public void whenTheManaIsGoneTheDialogTakesTheScoreAndItsQuitButtonEndsTheGame()
         {
             Game game = new Game();

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace BallGame.Tests
@@ -41,6 +43,22 @@ namespace BallGame.Tests
                     server.Kill();
                 WebRequest.DefaultWebProxy = proxy;
             }
+        }
+
+        [Fact]
+        public void theChosenTabStaysDrawnWhenTheMouseIsReleasedElsewhere()
+        {
+            Globals.divisor = 1;
+            Globals.doSound = false;
+            Globals.doVibration = false;
+            Highscores form = new Highscores(true);
+            MethodInfo mouseUp = typeof(Highscores).GetMethod("Menu_MouseUp_1", BindingFlags.NonPublic | BindingFlags.Instance);
+            mouseUp.Invoke(form, new object[] { form, new MouseEventArgs(MouseButtons.Left, 1, 120, 600, 0) });
+            mouseUp.Invoke(form, new object[] { form, new MouseEventArgs(MouseButtons.Left, 1, 240, 300, 0) });
+
+            Assert.Equal(2, (int)TestBoard.field(form, "viewMode"));
+            Assert.True((bool)TestBoard.field(form, "btn4Down"));
+            Assert.False((bool)TestBoard.field(form, "btn3Down"));
         }
     }
 }

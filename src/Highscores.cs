@@ -79,8 +79,8 @@ namespace BallGame
             this.Name = "Menu";
             this.Text = "Highscores";
             this.WindowState = FormWindowState.Maximized;
-            this.MouseUp += new MouseEventHandler(this.Menu_MouseUp_1);
-            this.MouseDown += new MouseEventHandler(this.Menu_MouseDown_1);
+            this.MouseUp += new MouseEventHandler(this.Highscores_MouseUp);
+            this.MouseDown += new MouseEventHandler(this.Highscores_MouseDown);
             this.ResumeLayout(false);
         }
 
@@ -128,7 +128,7 @@ namespace BallGame
 
             // time measurement
             int tc = Environment.TickCount;
-            float frameTime = (float)tc - (float)lastTickCount;
+            float frameTime = tc - lastTickCount;
             if (frameTime > 100)
                 frameTime = 100;
             lastTickCount = tc;
@@ -217,7 +217,7 @@ namespace BallGame
 
 
 
-        private void Menu_MouseDown_1(object sender, MouseEventArgs e)
+        private void Highscores_MouseDown(object sender, MouseEventArgs e)
         {
             // These hit boxes line up with where OnPaint draws each button image. The boxes do not
             // overlap, so one press sets at most one flag.
@@ -261,7 +261,7 @@ namespace BallGame
 
 
 
-        private void Menu_MouseUp_1(object sender, MouseEventArgs e)
+        private void Highscores_MouseUp(object sender, MouseEventArgs e)
         {
             btn1Down = false;
             btn2Down = false;

@@ -52,7 +52,7 @@ namespace BallGame.Tests
             Globals.doSound = false;
             Globals.doVibration = false;
             Highscores form = new Highscores(true);
-            MethodInfo mouseUp = typeof(Highscores).GetMethod("Menu_MouseUp_1", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo mouseUp = typeof(Highscores).GetMethod("Highscores_MouseUp", BindingFlags.NonPublic | BindingFlags.Instance);
             mouseUp.Invoke(form, new object[] { form, new MouseEventArgs(MouseButtons.Left, 1, 120, 600, 0) });
             mouseUp.Invoke(form, new object[] { form, new MouseEventArgs(MouseButtons.Left, 1, 240, 300, 0) });
 

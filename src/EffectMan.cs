@@ -8,35 +8,35 @@ namespace BallGame
     /// </summary>
     class EffectMan
     {
-        List<Effect> te;
+        List<Effect> effects;
         public EffectMan()
         {
-            te = new List<Effect>();
+            effects = new List<Effect>();
         }
 
         public void addEffect(int x, int y, int type)
         {
-            te.Add(new Effect(x, y, type));
+            effects.Add(new Effect(x, y, type));
         }
 
         /// <summary>
         /// Each effect advances by dt and is removed when it finishes.
         /// </summary>
         public void update(float dt) {
-            for (int i = 0; i < te.Count; i++)
+            for (int i = 0; i < effects.Count; i++)
             {
-                te[i].update(dt);
-                if (te[i].isOver) 
+                effects[i].update(dt);
+                if (effects[i].isOver) 
                 { 
-                    te.RemoveAt(i--);
+                    effects.RemoveAt(i--);
                 }
             }
         }
 
         public void draw(Graphics g) {
-            for (int i = 0; i < te.Count; i++)
+            for (int i = 0; i < effects.Count; i++)
             {
-                te[i].draw(g);
+                effects[i].draw(g);
             }
         }
     }

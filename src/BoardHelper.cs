@@ -12,7 +12,7 @@ namespace BallGame
     /// </summary>
     class BoardHelper
     {
-        private System.Collections.Generic.List<Animation> animList;
+        private List<Animation> animList;
 
         int[,] board = new int[8, 8];
         public bool isLocked;
@@ -351,8 +351,7 @@ namespace BallGame
             if (color == 10) color = 4;
             if (color == 11) color = 2;
 
-            int ind = row * 8 + col;
-            em.addEffect((ind % 8) * 60 / Globals.divisor, ((ind / 8) * 60 + 80) / Globals.divisor, color);
+            em.addEffect(col * 60 / Globals.divisor, (row * 60 + 80) / Globals.divisor, color);
         }
 
         /// <summary>
@@ -525,33 +524,33 @@ namespace BallGame
 
             // e.g. two groups of three (groupSum 18) on the second cascade step (comboCounter 2)
             // add 18*2*2 = 72.
-            ps.curScore += (int)(groupSum * comboCounter * groupNum);
+            ps.curScore += groupSum * comboCounter * groupNum;
 
             // Board index [j,i] here uses j as column: columns 3..0 are refilled from the left
-            // edge, and countt puts new gems further off-screen so they queue in order.
-            int countt = 1;
+            // edge, and offBoard puts new gems further off-screen so they queue in order.
+            int offBoard = 1;
             for (int i = 0; i < 8; i++)
             {
-                countt = 1;
+                offBoard = 1;
                 for (int j = 3; j >= 0; j--)
                 {
                     if (this.board[j, i] == -1)
                     {
-                        bool isT = false;
+                        bool moved = false;
                         for (int k = j - 1; k >= 0; k--)
                         {
                             if (this.board[k, i] != -1)
                             {
                                 animList.Add(new AnimationSlideIn(board[k, i], k * 60 / Globals.divisor, i * 60 / Globals.divisor, j + i * 8, false, this.board));
                                 this.board[k, i] = -1;
-                                isT = true;
+                                moved = true;
                                 break;
                             }
                         }
-                        if (!isT)
+                        if (!moved)
                         {
-                            animList.Add(new AnimationSlideIn(generateGem(), -countt * 60 / Globals.divisor, i * 60 / Globals.divisor, j + i * 8, false, this.board));
-                            countt++;
+                            animList.Add(new AnimationSlideIn(generateGem(), -offBoard * 60 / Globals.divisor, i * 60 / Globals.divisor, j + i * 8, false, this.board));
+                            offBoard++;
                         }
                     }
                 }
@@ -562,26 +561,26 @@ namespace BallGame
             // cells past the board.
             for (int i = 0; i < 8; i++)
             {
-                countt = 8;
+                offBoard = 8;
                 for (int j = 4; j < 8; j++)
                 {
                     if (this.board[j, i] == -1)
                     {
-                        bool isT = false;
+                        bool moved = false;
                         for (int k = j + 1; k < 8; k++)
                         {
                             if (this.board[k, i] != -1)
                             {
                                 animList.Add(new AnimationSlideIn(board[k, i], k * 60 / Globals.divisor, i * 60 / Globals.divisor, j + i * 8, false, this.board));
                                 this.board[k, i] = -1;
-                                isT = true;
+                                moved = true;
                                 break;
                             }
                         }
-                        if (!isT)
+                        if (!moved)
                         {
-                            animList.Add(new AnimationSlideIn(generateGem(), countt * 60 / Globals.divisor, i * 60 / Globals.divisor, j + i * 8, false, this.board));
-                            countt++;
+                            animList.Add(new AnimationSlideIn(generateGem(), offBoard * 60 / Globals.divisor, i * 60 / Globals.divisor, j + i * 8, false, this.board));
+                            offBoard++;
                         }
                         
                     }
@@ -607,8 +606,8 @@ namespace BallGame
                 if (anim.isBlocking) break;
             }
 
-            bool flag = false;
-            if (animList.Count > 0) flag = true;
+            bool wasBusy = false;
+            if (animList.Count > 0) wasBusy = true;
 
             for (int i = 0; i < animList.Count; i++)
             {
@@ -618,14 +617,14 @@ namespace BallGame
                 }
             }
 
-            // The flag limits this to the frame on which the list became empty, so popTripples
+            // wasBusy limits this to the frame on which the list became empty, so popTripples
             // runs once per finished animation batch.
-            if (flag && animList.Count == 0)
+            if (wasBusy && animList.Count == 0)
             {
                 popTripples();
             }
 
-            if (flag && (animList.Count == 0) && (checkForPossibleMove() == -1))
+            if (wasBusy && (animList.Count == 0) && (checkForPossibleMove() == -1))
             {
                 rockTheBoard();
             }
@@ -644,8 +643,7 @@ namespace BallGame
             for (int i = 0; i < 8; i++)
                 for (int j = i % 2; j < 8; j += 2)
                 {
-                    Animation anim = new AnimationTurn(i * 8 + j, board, generateGem());
-                    animList.Add(anim);
+                    animList.Add(new AnimationTurn(i * 8 + j, board, generateGem()));
                 }
         }
 
@@ -665,15 +663,13 @@ namespace BallGame
             board[b1 % 8, b1 / 8] = board[b2 % 8, b2 / 8];
             board[b2 % 8, b2 / 8] = tmp;
 
-            Animation swa = new AnimationSwap(b1, b2, true, board);
-            animList.Add(swa);
+            animList.Add(new AnimationSwap(b1, b2, true, board));
 
             // Without a match a second swap animation is queued so the gems return to their
             // places.
             if (!success)
             {
-                swa = new AnimationSwap(b1, b2, true, board);
-                animList.Add(swa);
+                animList.Add(new AnimationSwap(b1, b2, true, board));
                 SoundPlayer.play("SwapFail.wav");
                 
             }
@@ -690,8 +686,7 @@ namespace BallGame
         {
             comboCounter = 0;
 
-            Animation anim = new AnimationHighlight(cell, board);
-            animList.Add(anim);
+            animList.Add(new AnimationHighlight(cell, board));
         }
 
         private void executeBonus(int color, int cell)

@@ -46,7 +46,7 @@ namespace BallGame
 
                 // Scale follows 1 - 0.25*sin. It shrinks to 0.75 at val 90, returns to 1 at 180,
                 // grows to 1.25 at 270, and is back to 1 at 360.
-                size = 1- (float)System.Math.Sin(val * Math.PI / 180) * 0.25f;
+                size = 1- (float)Math.Sin(val * Math.PI / 180) * 0.25f;
                 if (val >= 360) {
                     done = true;
                     stop();

@@ -58,7 +58,7 @@ namespace BallGame
 
                 // Width runs from 1 down to 0 at val 90 and back to 1 at 180. The colour swaps at
                 // 90, while the gem has no width.
-                size = 1-(float)System.Math.Sin(val * Math.PI / 180);
+                size = 1-(float)Math.Sin(val * Math.PI / 180);
                 if (val >= 90) {
                     ballColor = newBallColor;
                 }

@@ -102,7 +102,7 @@ namespace BallGame
                 numberOfGroupsToPop++;
                 foreach (Point t in temp)
                 {
-                    popPositions.Add(new Point(t.X, t.Y));
+                    popPositions.Add(t);
                     addedToAGroup[t.X, t.Y] = true;
                 }
 

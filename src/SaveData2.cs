@@ -22,9 +22,9 @@ namespace BallGame
                 fs = new FileStream(path, FileMode.Open);
                 
             }
-            StreamReader sw = new StreamReader(fs);
-            string input = sw.ReadLine();
-            sw.Close();
+            StreamReader sr = new StreamReader(fs);
+            string input = sr.ReadLine();
+            sr.Close();
             fs.Close();
 
             // A '0' clears the flag. Any other character leaves the current value unchanged, so a
